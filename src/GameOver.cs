@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds a GameController reference assigned in the inspector.
+/// </summary>
+public class GameOver : MonoBehaviour
+{
+	public GameController GameC;
+
+}
