@@ -300,10 +300,10 @@ public class GameController : MonoBehaviour {
 	public ParticleSystem CashEffect,GoldEffect;
 	void FixedUpdate()
 	{
-		// Escape is ignored while a PopUp or Loading object exists, so Back cannot stack menus or
+		// Escape is ignored while a DialogBox or Loading object exists, so Back cannot stack menus or
 		// popups on top of them. GetKeyUp is checked inside FixedUpdate, so a key release can be
 		// missed on frames where no fixed step runs.
-		if (Input.GetKeyUp (KeyCode.Escape) && !FindObjectOfType<PopUp>() && !FindObjectOfType<Loading>()) 
+		if (Input.GetKeyUp (KeyCode.Escape) && !FindObjectOfType<DialogBox>() && !FindObjectOfType<Loading>()) 
 		{
 			Back ();
 		}
@@ -507,7 +507,7 @@ if(isCounter)
 						GameObject popupGO = Instantiate (popup);
 						popupGO.name = "Exit";
 						popupGO.GetComponent<RectTransform>().SetParent (getParentForPopup (), false);
-						popupGO.GetComponent<PopUp> ().setPopUp ("Exit", "Do you want to exit?", "Yes", "quit");
+						popupGO.GetComponent<DialogBox> ().setDialog ("Exit", "Do you want to exit?", "Yes", "quit");
 					}
 					break;
 				} else if (go.name.Equals ("MissionSelection")) {
@@ -576,21 +576,21 @@ if(isCounter)
 			if (PlayerPrefs.GetInt ("total_cash") >= 100) {
 				GameObject popupGO = Instantiate (popup);
 				popupGO.name = "EnergyPurchase";
-				popupGO.GetComponent<PopUp> ().setPopUp ("Purchase Energy", "Click 'OK' to purchase 1 Energy for 100 Cash.", "OK", "energyPurchase");
+				popupGO.GetComponent<DialogBox> ().setDialog ("Purchase Energy", "Click 'OK' to purchase 1 Energy for 100 Cash.", "OK", "energyPurchase");
 				popupGO.gameObject.transform.SetParent (getParentForPopup (), false);
 
 			} else 
 			{
 				GameObject popupGO = Instantiate (popup);
 				popupGO.name = "NotEnoughCash";
-				popupGO.GetComponent<PopUp> ().setPopUp ("Insufficient Cash", "Get contracts and earn more cash", "OK", "ok");
+				popupGO.GetComponent<DialogBox> ().setDialog ("Insufficient Cash", "Get contracts and earn more cash", "OK", "ok");
 				popupGO.gameObject.transform.SetParent (getParentForPopup (), false);
 			}
 		} else 
 		{
 			GameObject popupGO = Instantiate (popup);
 			popupGO.name = "EnergyPurchase";
-			popupGO.GetComponent<PopUp> ().setPopUp ("Energy FULL", "You are now fully reloaded! Go and get the new mission.", "OK", "ok");
+			popupGO.GetComponent<DialogBox> ().setDialog ("Energy FULL", "You are now fully reloaded! Go and get the new mission.", "OK", "ok");
 			popupGO.gameObject.transform.SetParent (getParentForPopup (), false);
 		}
 	}
@@ -640,7 +640,7 @@ if(isCounter)
 	{
 		GameObject popupGO = Instantiate (popup);
 			popupGO.name = "NotEnoughCash";
-				popupGO.GetComponent<PopUp> ().setPopUp ("Insufficient Cash", "You have insufficient cash, purchase cash pack from the store", "OK","nocash");
+				popupGO.GetComponent<DialogBox> ().setDialog ("Insufficient Cash", "You have insufficient cash, purchase cash pack from the store", "OK","nocash");
 		popupGO.gameObject.transform.SetParent (getParentForPopup (), false);
 	}
 
@@ -648,7 +648,7 @@ if(isCounter)
 	{
 		GameObject popupGO = Instantiate (popup);
 		popupGO.name = "NotEnoughCash";
-		popupGO.GetComponent<PopUp> ().setPopUp ("Insufficient Gold", "You have insufficient gold, purchase gold pack from the store", "OK","nogold");
+		popupGO.GetComponent<DialogBox> ().setDialog ("Insufficient Gold", "You have insufficient gold, purchase gold pack from the store", "OK","nogold");
 		popupGO.gameObject.transform.SetParent (getParentForPopup (), false);
 	}
 

@@ -228,6 +228,7 @@ public class PlayerItems : MonoBehaviour {
                                                        
             }
         }
+        RefreshingItems();
     }
 
 

@@ -34,6 +34,18 @@ namespace Zalrotro
             
             if(CurrentAction.Equals("ok")){
             }
+            else if(CurrentAction.Equals("quit")){
+                Application.Quit();
+            }
+            else if(CurrentAction.Equals("energyPurchase")){
+                GameController GC = FindObjectOfType<GameController>();
+                if(GC.buyFromCash(100)){
+                    GC.EnergyAdd(1);
+                }
+            }
+            else if(CurrentAction.Equals("nocash") || CurrentAction.Equals("nogold")){
+                FindObjectOfType<GameController>().OpenMenu("GameStore");
+            }
             
             CloseDialog();
         }
