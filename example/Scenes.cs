@@ -120,7 +120,7 @@ public static class Scenes
 
 		Transform store = menus[3];
 		PlayerItems pistols = Shop("Pistol", store, true, Weapon("Revolver_AA", "Pistol", 0, false, 20, 2, 6), Weapon("Compact_Z", "Pistol", 40, false, 30, 1.8f, 8), Weapon("Thundar_V2", "Pistol", 10, true, 45, 1.5f, 10));
-		PlayerItems shotguns = Shop("Shotgun", store, false, Weapon("Mujamo_8", "Shotgun", 60, false, 60, 2.5f, 4), Weapon("Golando_T40", "Shotgun", 15, true, 80, 2.2f, 6));
+		PlayerItems shotguns = Shop("Shotgun", store, false, Weapon("Mujamo_8", "Shotgun", 60, false, 60, 2.5f, 4), Weapon("Golando_T40", "Shotgun", 5, true, 80, 2.2f, 6));
 		for (int i = 1; i < MenuNames.Length; i++)
 		{
 			string menuName = MenuNames[i];
