@@ -47,7 +47,7 @@ public static class Program
 		if (aim != null)
 		{
 			Console.WriteLine("camera FOV " + aim.PlayerCamera.fieldOfView.ToString("0.0", CultureInfo.InvariantCulture)
-				+ ", target " + (aim.target != null ? aim.target.name : "none")
+				+ ", target " + (aim.target == null ? "none" : aim.target.name + (aim.target.activeInHierarchy ? "" : " (not out yet)"))
 				+ ", aim point at " + aim.AimPoint.transform.position.x.ToString("0", CultureInfo.InvariantCulture)
 				+ " " + aim.AimPoint.transform.position.y.ToString("0", CultureInfo.InvariantCulture));
 		}

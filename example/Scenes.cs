@@ -53,6 +53,7 @@ public static class Scenes
 	static Button Press(string name, Transform parent, params UnityAction[] actions)
 	{
 		Button button = Ui(name, parent).AddComponent<Button>();
+		Label(name + "Label", button.transform, "[" + name + "]");
 		foreach (UnityAction action in actions) button.onClick.AddListener(action);
 		return button;
 	}
@@ -221,8 +222,8 @@ public static class Scenes
 		LevelController levels = Make("LevelController", null).AddComponent<LevelController>();
 		Transform spawns = Make("SpawnPoints", null).transform;
 		levels.AllCheckPoints = new CheckPoints[] {
-			CheckPoint("Street", Wave(Enemy(spawns, 0, new Vector3(0, 0, 10), 1.0f)), Wave(Enemy(spawns, 0, new Vector3(2, 0, 12), 1.75f))),
-			CheckPoint("Alley", Wave(Enemy(spawns, 1, new Vector3(-1, 0, 20), 1.0f)), Wave(Enemy(spawns, 0, new Vector3(1, 0, 22), 1.0f))),
+			CheckPoint("Street", Wave(Enemy(spawns, 0, new Vector3(0, 0, 10), 1.0f)), Wave(Enemy(spawns, 1, new Vector3(-1, 0, 11), 1.0f))),
+			CheckPoint("Alley", Wave(Enemy(spawns, 0, new Vector3(2, 0, 22), 1.75f)), Wave(Enemy(spawns, 0, new Vector3(1, 0, 21), 1.0f))),
 			CheckPoint("Yard", Wave(Enemy(spawns, 0, new Vector3(0, 0, 30), 1.75f))) };
 
 		Transform pool = Make("EnemyPool", null).transform;
@@ -263,12 +264,14 @@ public static class Scenes
 		GameObject cutScene = Make("CutScene0", null);
 		cutScene.AddComponent<CutSceneManager>();
 		cutScene.AddComponent<CutSceneClip>();
+		Label("CutSceneText", cutScene.transform, "(cut scene: the chief is taken away)");
 		cutScene.SetActive(false);
 		gpc.CutScenes = new GameObject[] { cutScene };
 
 		PlayerDamage damage = Make("PlayerDamage", null).AddComponent<PlayerDamage>();
 		damage.HealthBar = Picture("PlayerHealth", canvas);
 		damage.bloodEffect = Picture("Blood", canvas);
+		damage.bloodEffect.color = new Color(1, 0, 0, 0);
 	}
 
 	static CheckPoints CheckPoint(string name, params Wave[] waves) { return new CheckPoints { Name = name, AllWaves = waves }; }
@@ -394,8 +397,8 @@ public static class Scenes
 		panel.HomeBtn = Press("Home", cg.transform, () => panel.UpdateRewards(menuName), panel.Home).gameObject;
 		panel.NextBtn = Press("Next", cg.transform, () => panel.UpdateRewards(menuName), panel.Next).gameObject;
 		panel.watchVideoBtn = Press("WatchVideo", cg.transform, panel.WatchVideo).gameObject;
-		Press("Replay", cg.transform, panel.Replay);
-		Press("Resume", cg.transform, panel.Resume);
+		if (menuName == "PauseMenu") Press("Resume", cg.transform, panel.Resume);
+		else Press("Replay", cg.transform, panel.Replay);
 		return cg;
 	}
 }

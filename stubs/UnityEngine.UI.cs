@@ -85,7 +85,8 @@ namespace UnityEngine.UI
 
 	public class Image : Graphic
 	{
-		public float fillAmount = 1f;
+		float fill = 1f;
+		public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
 		public Sprite overrideSprite;
 		public bool preserveAspect;
 	}

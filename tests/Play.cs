@@ -19,10 +19,11 @@ public static class Play
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 	}
 
-	/// <summary>From the main menu into level n, as the mission selection would.</summary>
-	public static void Level(int n)
+	/// <summary>From the main menu (after what the player does there) into level n, as the mission selection would.</summary>
+	public static void Level(int n, System.Action inMainMenu = null)
 	{
 		Start();
+		if (inMainMenu != null) inMainMenu();
 		PlayerPrefs.SetString("GPSeason", "Glasgow");
 		PlayerPrefs.SetString("GPSeries", "Primary");
 		PlayerPrefs.SetInt("GlasgowPrimary_Level", n);
@@ -39,5 +40,35 @@ public static class Play
 	public static string Text(string name)
 	{
 		return GameObject.Find(name).GetComponent<Text>().text;
+	}
+
+	public static CameraAutoAiming Aim()
+	{
+		return Find<CameraAutoAiming>();
+	}
+
+	/// <summary>Runs frames until the camera's target is out and the aim point has closed in on it.</summary>
+	public static GameObject WaitForTarget()
+	{
+		CameraAutoAiming aim = Aim();
+		for (int i = 0; i < 1500; i++)
+		{
+			if (aim.isTargetSelected && aim.target.activeInHierarchy && aim.AimPoint.alpha >= 0.5f) return aim.target;
+			Host.Frame();
+		}
+		throw new Xunit.Sdk.XunitException("No target came out");
+	}
+
+	public static void ShootAtAim()
+	{
+		Vector3 p = Aim().AimPoint.transform.position;
+		Host.Tap(p.x, p.y);
+	}
+
+	/// <summary>Runs frames until the condition holds, for at most the given seconds.</summary>
+	public static void WaitUntil(System.Func<bool> condition, float seconds)
+	{
+		for (int i = 0; i < seconds / Host.FrameTime && !condition(); i++) Host.Frame();
+		Assert.True(condition());
 	}
 }
