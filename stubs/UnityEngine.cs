@@ -60,7 +60,7 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool inScene, keepOnLoad, isPrefab;
+		internal bool inScene, keepOnLoad;
 		bool active = true;
 		public string tag = "Untagged";
 		public Transform transform { get; private set; }
@@ -174,9 +174,7 @@ namespace UnityEngine
 		internal float until;
 	}
 
-	public class YieldInstruction { }
-
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -307,7 +305,6 @@ namespace UnityEngine
 		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString() { return "(" + x.ToString("0.0") + ", " + y.ToString("0.0") + ")"; }
 	}
 
 	public struct Vector3
@@ -338,7 +335,6 @@ namespace UnityEngine
 			Vector3 d = target - current;
 			return d.magnitude <= maxDistance ? target : current + d.normalized * maxDistance;
 		}
-		public override string ToString() { return "(" + x.ToString("0.0") + ", " + y.ToString("0.0") + ", " + z.ToString("0.0") + ")"; }
 	}
 
 	public struct Quaternion

@@ -272,7 +272,6 @@ namespace UnityEngine
 		{
 			Engine.roots.Remove(go);
 			go.inScene = false;
-			go.isPrefab = true;
 			return go;
 		}
 
