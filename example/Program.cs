@@ -9,6 +9,8 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public static class Program
 {
+	const string Commands = "Commands: wait S, click NAME, tap X Y, key escape, show, level N, quit";
+
 	public static void Main()
 	{
 		Host.echo = true;
@@ -20,17 +22,21 @@ public static class Program
 			string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) continue;
 			Console.WriteLine("> " + line.Trim());
-			switch (words[0])
+			try
 			{
-				case "wait": Host.Wait(Number(words, 1)); break;
-				case "click": Host.Click(string.Join(" ", words, 1, words.Length - 1)); break;
-				case "tap": Host.Tap(Number(words, 1), Number(words, 2)); break;
-				case "key": if (words.Length > 1 && words[1] == "escape") { Host.KeyUp(KeyCode.Escape); Host.Frame(); } break;
-				case "show": Show(); break;
-				case "level": Level((int)Number(words, 1)); break;
-				case "quit": Host.quit = true; break;
-				default: Console.WriteLine("Commands: wait S, click NAME, tap X Y, key escape, show, level N, quit"); break;
+				switch (words[0])
+				{
+					case "wait": Host.Wait(Number(words, 1)); break;
+					case "click": Host.Click(string.Join(" ", words, 1, words.Length - 1)); break;
+					case "tap": Host.Tap(Number(words, 1), Number(words, 2)); break;
+					case "key": if (words.Length > 1 && words[1] == "escape") { Host.KeyUp(KeyCode.Escape); Host.Frame(); } break;
+					case "show": Show(); break;
+					case "level": Level((int)Number(words, 1)); break;
+					case "quit": Host.quit = true; break;
+					default: Console.WriteLine(Commands); break;
+				}
 			}
+			catch (FormatException) { Console.WriteLine(Commands); }
 		}
 	}
 

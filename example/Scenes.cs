@@ -215,9 +215,12 @@ public static class Scenes
 		design.Cash = 100;
 		design.Gold = 2;
 		design.Xp = 40;
-		design.LevelSettings = new LevelDesign.DesignOfLevel[] {
-			new LevelDesign.DesignOfLevel { Objective = "Clear the street", StartPoint = 0, maxCheckpoints = 2 },
-			new LevelDesign.DesignOfLevel { Objective = "Take out the chief", StartPoint = 2, maxCheckpoints = 1, Scenerio = true, indexOfScene = 0 } };
+		// 15 levels, as GameCompleted.Next counts: odd ones the street, even ones the chief.
+		design.LevelSettings = new LevelDesign.DesignOfLevel[15];
+		for (int i = 0; i < 15; i++)
+			design.LevelSettings[i] = i % 2 == 0
+				? new LevelDesign.DesignOfLevel { Objective = "Clear the street", StartPoint = 0, maxCheckpoints = 2 }
+				: new LevelDesign.DesignOfLevel { Objective = "Take out the chief", StartPoint = 2, maxCheckpoints = 1, Scenerio = true, indexOfScene = 0 };
 
 		LevelController levels = Make("LevelController", null).AddComponent<LevelController>();
 		Transform spawns = Make("SpawnPoints", null).transform;

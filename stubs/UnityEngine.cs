@@ -636,7 +636,8 @@ namespace UnityEngine
 
 	public class CanvasGroup : Component
 	{
-		public float alpha = 1f;
+		float opacity = 1f;
+		public float alpha { get { return opacity; } set { opacity = Mathf.Clamp01(value); } }
 		public bool interactable = true;
 		public bool blocksRaycasts = true;
 	}
