@@ -91,6 +91,8 @@ public class GameCompleted:MonoBehaviour{
 		// Restores the 0.02 s physics step that slow motion changed.
 		Time.fixedDeltaTime = Time.timeScale*0.02f;
 		startCalculate=true;
+		cashCounter=goldCounter=xpCounter=false;
+		levelCash=levelGold=levelXp=0;
 		bonusCash=FindObjectOfType<GamePlayController>().getBonusCash();
 		BonusCashTxt.text=string.Empty;
 		LevelCashTxt.text=string.Empty;
@@ -190,6 +192,10 @@ public class GameCompleted:MonoBehaviour{
 						timer=0;
 						cashCounter=true;
 						buttonAnimate();
+                        if (IntegrationManager.Instance)
+                        {
+                            IntegrationManager.Instance.OnGameFailed();
+                        }
 					}
 					int temp =Mathf.FloorToInt(levelCash);
 					BonusCashTxt.text=temp.ToString();
@@ -201,8 +207,8 @@ public class GameCompleted:MonoBehaviour{
 						levelCash=CurrentLevelProperties.getCurrentCash();
 						timer=0;
 						cashCounter=true;
-						// Always false inside this GameOver branch, so the buttons and failure
-						// call are skipped here.
+						// Always false inside this GameOver branch: the failed panel's buttons
+						// and failure call come in the !GameOver branch above.
 						if(!GameOver){
 							buttonAnimate();
                             if (IntegrationManager.Instance)
@@ -237,7 +243,7 @@ public class GameCompleted:MonoBehaviour{
 								levelXp=Mathf.MoveTowards(levelXp,CurrentLevelProperties.getCurrentXp(),timer/calculateTimer);
 							else{
 								// Xp stage ends here; counting stops and the buttons appear.
-								levelGold=CurrentLevelProperties.getCurrentXp();
+								levelXp=CurrentLevelProperties.getCurrentXp();
 								xpCounter=true;
 								startCalculate=false;
 								buttonAnimate();

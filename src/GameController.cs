@@ -184,8 +184,8 @@ public class GameController : MonoBehaviour {
 			PlayerPrefs.SetInt ("curr_xp", PlayerPrefs.GetInt ("curr_xp") + value);
 			currentXp = PlayerPrefs.GetInt ("curr_xp");
 			// nextTargetXp comes from xpNeeded, so readingXmlData has to run first. If xpNeeded is
-			// 0, the fill is a division by zero in float, and the level-up check below passes at
-			// once.
+			// 0 (no entry for the level), the fill is a division by zero in float, and no level-up
+			// is checked.
 			nextTargetXp = xpNeeded;
 			xpText.text = currentXp.ToString () + "/" + nextTargetXp.ToString ();
 			xpBar.fillAmount = (currentXp*1f / nextTargetXp);
@@ -193,7 +193,7 @@ public class GameController : MonoBehaviour {
 			// Level-up example: with 120 xp and a target of 100, 20 is carried over, the level
 			// goes up by 1, and the next target is read for the new level. Only one level is
 			// gained for each call, even when the surplus covers more.
-			if (currentXp >= nextTargetXp) {
+			if (nextTargetXp > 0 && currentXp >= nextTargetXp) {
 				int left = currentXp - nextTargetXp;
 				PlayerPrefs.SetInt ("curr_xp", left);
 				currentXp = PlayerPrefs.GetInt ("curr_xp");
@@ -540,24 +540,24 @@ if(isCounter)
 	}
 	bool isCounter;
 	/// <summary>
-	/// Starts an animated count from the saved total toward total plus inc. The saved value changes
-	/// only when the count reaches its target.
+	/// Starts an animated count from the saved total toward total plus inc, plus any gain still
+	/// counting. The saved value changes only when the count reaches its target.
 	/// </summary>
 	public void UpdateCash(int inc)
 	{
 		isCounter = true;
 		cashCurrent = PlayerPrefs.GetInt("total_cash");
-		cashTarget = PlayerPrefs.GetInt ("total_cash") + inc;
+		cashTarget = PlayerPrefs.GetInt ("total_cash") + inc + cashValue;
 		isCashUpdated = true;
-		cashValue = inc;
+		cashValue += inc;
 	}
 
 	public void UpdateGold(int inc)
 	{
 		isCounter = true;
 		goldCurrent = PlayerPrefs.GetInt("total_gold");
-		goldTarget = PlayerPrefs.GetInt ("total_gold") + inc;
-		goldValue = inc;
+		goldTarget = PlayerPrefs.GetInt ("total_gold") + inc + goldValue;
+		goldValue += inc;
 		isGoldUpdated = true;
 	}
 	public void UpdateEnergy(int inc)

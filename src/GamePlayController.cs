@@ -251,12 +251,11 @@ public class GamePlayController : MonoBehaviour
 		}
 
 		/// <summary>
-		/// True only below zero, and UpdateHealth clamps health at zero, so this stays false for
-		/// health it has changed.
+		/// True once no health is left; UpdateHealth clamps health at zero.
 		/// </summary>
 		public bool getPlayerDeadStatus ()
 		{
-				if (totalHealth < 0) {
+				if (totalHealth < 1) {
 						return true;
 				}
 				return false;

@@ -37,10 +37,9 @@ public class LevelController : MonoBehaviour
 				MaxCheckpoints = maxCheckpoints;
 
 				TotalCheckPoints = startPoint + maxCheckpoints;
-				// Capped at Length - 1 when too large, so in that case the last checkpoint is
-				// never played.
+				// Capped at Length when too large, so play ends with the last checkpoint.
 				if (TotalCheckPoints > AllCheckPoints.Length) {
-						TotalCheckPoints = AllCheckPoints.Length - 1;
+						TotalCheckPoints = AllCheckPoints.Length;
 				}
 				
 				// Current_WaveIndex is still 0 here, so this reads the first wave.

@@ -165,8 +165,8 @@ public class PlayerItems : MonoBehaviour {
 
 
     /// <summary>
-    /// Every pass overwrites the same bars and labels, so the shown values end up from the last
-    /// weapon in myItems.
+    /// Every pass overwrites the same bars and labels; UpdateRecords then shows the selected weapon
+    /// and sets the action button.
     /// </summary>
     void Refresh()
     {
@@ -190,7 +190,7 @@ public class PlayerItems : MonoBehaviour {
             
             
         }
-        UpdatePlayerInventory();
+        UpdateRecords();
     }
 
     void RefreshingItems()
@@ -281,11 +281,12 @@ public class PlayerItems : MonoBehaviour {
             priceTXT.text = myItems[selectedItemIndex].PurchasePrice.ToString();
         }
 
-        // Reload time and clip size bars are not updated on this path, only in Refresh.
         myItems[selectedItemIndex].setUpgradeIndex(0);
         DamageBar.fillAmount = (myItems[selectedItemIndex].Damage.Values[myItems[selectedItemIndex].getUpgradeIndex()] / myItems[selectedItemIndex].Damage.totalValue);
         StabiltyBar.fillAmount = (myItems[selectedItemIndex].Stability.Values[myItems[selectedItemIndex].getUpgradeIndex()] / myItems[selectedItemIndex].Stability.totalValue);
         QualityBar.fillAmount = (myItems[selectedItemIndex].Quality.Values[myItems[selectedItemIndex].getUpgradeIndex()] / myItems[selectedItemIndex].Quality.totalValue);
+        ReloadTimeBar.fillAmount = (myItems[selectedItemIndex].ReloadTime.Values[myItems[selectedItemIndex].getUpgradeIndex()] / myItems[selectedItemIndex].ReloadTime.totalValue);
+        ClipSizeBar.fillAmount = (myItems[selectedItemIndex].ClipSize.Values[myItems[selectedItemIndex].getUpgradeIndex()] / myItems[selectedItemIndex].ClipSize.totalValue);
         ItemIcon.overrideSprite = myItems[selectedItemIndex].Display;
         ItemNameTxt.text = myItems[selectedItemIndex].Name;
         CatNameTxt.text = myItems[selectedItemIndex].getCategory();
@@ -302,8 +303,7 @@ public class PlayerItems : MonoBehaviour {
     {
 
         // Equipping swaps out the weapon already held in the same category, returning it to
-        // "Purchased". The loop only runs when the inventory has entries; with an empty list
-        // nothing is marked "Used".
+        // "Purchased". With an empty list the weapon is marked "Used" after the loop.
         for (int x = 0; x < Inventory.ListOfPlayerInventory.Count; x++)
         {
             if (myItems[selectedItemIndex].getCategory() == Inventory.ListOfPlayerInventory[x].getCatName())
@@ -327,6 +327,11 @@ public class PlayerItems : MonoBehaviour {
                 UpdatePlayerInventory();
                 UpdateRecords();
             }
+        }
+        if (Inventory.ListOfPlayerInventory.Count == 0)
+        {
+            PlayerPrefs.SetString(myItems[selectedItemIndex].Name + "_Status", "Used");
+            UpdateRecords();
         }
     }
 

@@ -256,14 +256,13 @@ public class PlayerShootController : MonoBehaviour {
 
 
 	/// <summary>
-	/// Fire rate counts in units of deltaTime divided by FireRate and is compared to FireRate, so
-	/// the wait is FireRate squared seconds, e.g. 0.5 gives 0.25 s.
+	/// The wait between shots is FireRate seconds, e.g. 0.5 gives 0.5 s.
 	/// </summary>
 	void FixedUpdate(){
 
 		
 		if(!canShoot && !isReloading){
-			frt += Time.deltaTime/ CurrentGun.FireRate;
+			frt += Time.deltaTime;
 			
 			if(frt >= CurrentGun.FireRate)
 			{

@@ -35,7 +35,7 @@ public class LevelTests
 		Host.Tap(5, 5);
 		Assert.Equal("5/6", Play.Text("BulletsRemaining"));
 		Assert.False(soldier.GetComponent<EnemyShooter>().getEnemyStatus());
-		Host.Wait(0.3f);
+		Host.Wait(0.55f);
 		Play.ShootAtAim();
 		Host.Frame();
 		Assert.Equal("4/6", Play.Text("BulletsRemaining"));
@@ -79,7 +79,7 @@ public class LevelTests
 		GameObject soldier = Play.WaitForTarget();
 		Play.ShootAtAim();
 		int bonus = GPC().getBonusCash();
-		Host.Wait(1.5f);
+		Host.Wait(2);
 		Vector3 head = Play.Aim().PlayerCamera.WorldToScreenPoint(soldier.GetComponentInChildren<SphereCollider>().transform.position);
 		Host.Tap(head.x, head.y);
 		Assert.Equal("4/6", Play.Text("BulletsRemaining"));
@@ -89,7 +89,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void CheckpointsToPlayAreCappedBelowTheLastOne()
+	public void CheckpointsToPlayAreCappedAtTheLastOne()
 	{
 		Play.Level(1);
 		Host.Frame();
@@ -98,7 +98,7 @@ public class LevelTests
 		levels.setGamePoints(0, 3);
 		Assert.Equal(3, levels.TotalCheckPoints);
 		levels.setGamePoints(1, 3);
-		Assert.Equal(2, levels.TotalCheckPoints);
+		Assert.Equal(3, levels.TotalCheckPoints);
 	}
 
 	static PlayerItems Shop(string name) { return GameObject.Find(name + "Shop").GetComponent<PlayerItems>(); }
@@ -111,7 +111,7 @@ public class LevelTests
 		PlayerShootController player = Player();
 		Guns revolver = player.CurrentGun;
 		Assert.Equal("Revolver_AA", Play.Text("GunName"));
-		for (int i = 0; i < 6; i++) { Host.Tap(5, 5); Host.Wait(0.3f); }
+		for (int i = 0; i < 6; i++) { Host.Tap(5, 5); Host.Wait(0.55f); }
 		Assert.Equal("0/6", Play.Text("BulletsRemaining"));
 		Host.Tap(5, 5);
 		Assert.Equal(revolver.EmptyClip, revolver.GetComponent<AudioSource>().clip);
@@ -156,6 +156,7 @@ public class LevelTests
 		Assert.True(aim.HeroModelPlayer.activeSelf);
 		Assert.False(GameConstants.getGameStatus());
 		Assert.Equal(0, GPC().totalHealth);
+		Assert.True(GPC().getPlayerDeadStatus());
 
 		GameCompleted failed = Panel("GameOver");
 		Play.WaitUntil(() => Alpha("GameOver") >= 1f, 6);

@@ -103,17 +103,19 @@ public class MenuTests
 		Assert.Equal("60", Play.Text("Cash"));
 		Assert.Equal(50, PlayerPrefs.GetInt("total_cash"));
 		Assert.Equal(5, PlayerPrefs.GetInt("total_gold"));
+		GC().UpdateCash(15);
+		GC().UpdateGold(1);
 		Host.Wait(1);
-		Assert.Equal(85, PlayerPrefs.GetInt("total_cash"));
-		Assert.Equal("85", Play.Text("Cash"));
-		Assert.Equal(7, PlayerPrefs.GetInt("total_gold"));
-		Assert.Equal("7", Play.Text("Gold"));
+		Assert.Equal(100, PlayerPrefs.GetInt("total_cash"));
+		Assert.Equal("100", Play.Text("Cash"));
+		Assert.Equal(8, PlayerPrefs.GetInt("total_gold"));
+		Assert.Equal("8", Play.Text("Gold"));
 
-		Assert.False(GC().buyFromCash(86));
-		Assert.True(GC().buyFromCash(85));
+		Assert.False(GC().buyFromCash(101));
+		Assert.True(GC().buyFromCash(100));
 		Assert.Equal("0", Play.Text("Cash"));
-		Assert.False(GC().buyFromGold(8));
-		Assert.True(GC().buyFromGold(7));
+		Assert.False(GC().buyFromGold(9));
+		Assert.True(GC().buyFromGold(8));
 		Assert.Equal("0", Play.Text("Gold"));
 
 		GC().UpdateLevel(1);
@@ -150,6 +152,10 @@ public class MenuTests
 		GC().UpdateXP(100);
 		Assert.Equal("120/250", Play.Text("Xp"));
 		Assert.Equal(2, PlayerPrefs.GetInt("curr_lvl"));
+
+		// A saved level past PlayerLevels' table has no xp need.
+		Play.Start(() => PlayerPrefs.SetInt("curr_lvl", 6));
+		Assert.Equal("6", Play.Text("Level"));
 	}
 
 	static PlayerItems Shop(string name) { return GameObject.Find(name + "Shop").GetComponent<PlayerItems>(); }
@@ -158,6 +164,8 @@ public class MenuTests
 	public void WeaponShopBrowsesBuysWithCashOrGoldAndUsesAWeapon()
 	{
 		Play.Start();
+		Assert.Equal("Revolver_AA", Play.Text("PistolName"));
+		Assert.Equal("In Use", Play.Text("PistolActionText"));
 		Host.Click("GunStore");
 		Host.Wait(2.5f);
 		Assert.Equal("Revolver_AA", Play.Text("PistolName"));
@@ -168,6 +176,8 @@ public class MenuTests
 		Host.Click("PistolNext");
 		Assert.Equal("Compact_Z", Play.Text("PistolName"));
 		Assert.Equal("40", Play.Text("PistolPrice"));
+		Assert.Equal(1.8f / 5, Shop("Pistol").ReloadTimeBar.fillAmount, 3);
+		Assert.Equal(8f / 20, Shop("Pistol").ClipSizeBar.fillAmount, 3);
 		Host.Click("PistolAction");
 		Assert.Equal(10, PlayerPrefs.GetInt("total_cash"));
 		Assert.Equal("Use", Play.Text("PistolActionText"));
@@ -208,6 +218,12 @@ public class MenuTests
 		Assert.Equal("Used", PlayerPrefs.GetString("Compact_Z_Status"));
 		Assert.Equal("Used", PlayerPrefs.GetString("Golando_T40_Status"));
 		Assert.Equal(new[] { "Golando_T40", "Compact_Z" }, InventorySystem.Instance.ListOfPlayerInventory.ConvertAll(i => i.getName()));
+
+		// Saved with no weapon in use, the inventory starts empty.
+		Play.Start(() => PlayerPrefs.SetString("Revolver_AA_Status", "Purchased"));
+		Shop("Pistol").UsingWeapon();
+		Assert.Equal("Used", PlayerPrefs.GetString("Revolver_AA_Status"));
+		Assert.Equal("Revolver_AA", Play.Text("Weapons"));
 	}
 
 	[Fact]
@@ -216,6 +232,8 @@ public class MenuTests
 		Play.Start();
 		Shop("Pistol").UnlockAll();
 		Shop("Shotgun").UnlockAll();
+		Assert.Equal("Revolver_AA", Play.Text("PistolName"));
+		Assert.Equal(2f / 5, Shop("Pistol").ReloadTimeBar.fillAmount, 3);
 		Assert.Equal("Used", PlayerPrefs.GetString("Revolver_AA_Status"));
 		foreach (string name in new[] { "Compact_Z", "Thundar_V2", "Mujamo_8", "Golando_T40" })
 			Assert.Equal("Purchased", PlayerPrefs.GetString(name + "_Status"));

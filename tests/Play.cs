@@ -7,10 +7,11 @@ using Xunit;
 /// <summary>Runs the game from the start's scenes, as the example does.</summary>
 public static class Play
 {
-	/// <summary>A fresh player: Preloader, then frames until the main menu is up.</summary>
-	public static void Start()
+	/// <summary>A fresh player, with what an earlier session saved: Preloader, then frames until the main menu is up.</summary>
+	public static void Start(System.Action saved = null)
 	{
 		Host.Reset();
+		if (saved != null) saved();
 		// A fresh player process: the reader's load-once flag starts unset.
 		typeof(GameDataReader).GetField("isLoaded", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 		Scenes.Register();

@@ -17,6 +17,17 @@ public class StartTests
 		Assert.NotNull(Play.Find<GameController>());
 		Assert.True(Zalrotro.IntegrationManager.Instance.hasInappPurchases);
 		Assert.Empty(Host.errors);
+
+		// Without purchases the menu loads at once; a later sign-in event doesn't load it again.
+		Host.Reset();
+		Scenes.Register();
+		Host.LoadScene("Preloader");
+		Zalrotro.IntegrationManager.Instance.hasInappPurchases = false;
+		Host.Frame();
+		GameController menu = Play.Find<GameController>();
+		UM_GameServiceManager.Instance.Connect();
+		Host.Frame();
+		Assert.Same(menu, Play.Find<GameController>());
 	}
 
 	[Fact]

@@ -54,6 +54,9 @@ namespace Zalrotro
 
         private void HidePreloader()
         {
+            // The scene is loading, so no later sign-in or sign-out may rerun this startup step.
+            UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+            UM_GameServiceManager.OnPlayerDisconnected -= OnPlayerDisconnected;
             AndroidNativeUtility.HidePreloader();
             IntegrationManager.Instance.LoadScene(YourFirstGameLevelName);
         }
