@@ -49,7 +49,7 @@ public class CameraAutoAiming : MonoBehaviour {
 	void Start () {
 		PlayerCamera=GetComponent<Camera>();
 		isReadyForTarget=true;
-		AimPoint.GetComponent<CanvasGroup>().alpha=0;
+		AimPoint.alpha=0;
 		PlayerMovement=GetComponentInParent<PlayerShootController>();
 		GPController=FindObjectOfType<GamePlayController>();
 		isPlayerDead=GPController.getPlayerDeadStatus();

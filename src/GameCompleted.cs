@@ -31,8 +31,7 @@ public class GameCompleted:MonoBehaviour{
 	void Load(string sceneName){
 		GameObject loadingObj=Instantiate(LoadingPrefab);
 		loadingObj.transform.SetParent(CanvasParent.transform,false);
-		Loading tempLoading=loadingObj.GetComponent<Loading>();
-		tempLoading.levelName(sceneName);
+		loadingObj.GetComponent<Loading>().levelName(sceneName);
 	}
 	public void Replay ()
 	{
@@ -75,8 +74,7 @@ public class GameCompleted:MonoBehaviour{
 		else if(menuName.Equals("GameCompleted")){
 			PlayerPrefs.SetInt("total_gold",PlayerPrefs.GetInt("total_gold")+CurrentLevelProperties.getCurrentGold());
 			// Completion adds level cash plus bonus; xp and gold come from LevelDesign.
-			int tempCash=CurrentLevelProperties.getCurrentCash()+bonusCash;
-			PlayerPrefs.SetInt("total_cash",PlayerPrefs.GetInt("total_cash")+tempCash);
+			PlayerPrefs.SetInt("total_cash",PlayerPrefs.GetInt("total_cash")+CurrentLevelProperties.getCurrentCash()+bonusCash);
 			PlayerPrefs.SetInt("curr_xp",PlayerPrefs.GetInt("curr_xp")+CurrentLevelProperties.getCurrentXp());
 		}
 		// Separate if, so PauseMenu adds just the bonus.
@@ -103,8 +101,7 @@ public class GameCompleted:MonoBehaviour{
 		Time.timeScale=0;
 	}
 	IEnumerator typingTip(string msg){
-		string message=msg;
-		foreach (char letter in message.ToCharArray())
+		foreach (char letter in msg.ToCharArray())
 		{
 			TipTxt.text += letter;
 			// With timeScale 0 this wait never ends.
@@ -166,11 +163,10 @@ public class GameCompleted:MonoBehaviour{
 			BonusCashTxt.gameObject.transform.localScale=Vector3.zero;
 			LeanTween.scale(BonusCashTxt.gameObject.GetComponent<RectTransform>(),Vector3.one,0.2f).setEase(LeanTweenType.easeOutBack).setOnComplete(
 				()=>{
-					int temp =Mathf.FloorToInt(levelCash)+bonusCash;
 					if(!GameOver)
 						BonusCashTxt.text=bonusCash.ToString();
 					else
-						BonusCashTxt.text="+"+bonusCash.ToString()+"="+temp.ToString();
+						BonusCashTxt.text="+"+bonusCash.ToString()+"="+(Mathf.FloorToInt(levelCash)+bonusCash).ToString();
 			});
 		}
 	}
@@ -197,8 +193,7 @@ public class GameCompleted:MonoBehaviour{
                             IntegrationManager.Instance.OnGameFailed();
                         }
 					}
-					int temp =Mathf.FloorToInt(levelCash);
-					BonusCashTxt.text=temp.ToString();
+					BonusCashTxt.text=Mathf.FloorToInt(levelCash).ToString();
 				}
 				else{
 					timer+=Time.deltaTime;
@@ -218,8 +213,7 @@ public class GameCompleted:MonoBehaviour{
 						}
 						CheckForBonus();
 					}
-					int temp =Mathf.FloorToInt(levelCash);
-					LevelCashTxt.text=temp.ToString();
+					LevelCashTxt.text=Mathf.FloorToInt(levelCash).ToString();
 				}
 			}
 			else{
@@ -233,8 +227,7 @@ public class GameCompleted:MonoBehaviour{
 							timer=0;
 							goldCounter=true;
 						}
-						int temp =Mathf.FloorToInt(levelGold);
-						LevelGoldTxt.text=temp.ToString();
+						LevelGoldTxt.text=Mathf.FloorToInt(levelGold).ToString();
 					}
 					else{
 						if(!xpCounter){
@@ -254,8 +247,7 @@ public class GameCompleted:MonoBehaviour{
 								timer=0;
 
 							}
-							int temp =Mathf.FloorToInt(levelXp);
-							LevelXpTxt.text=temp.ToString();
+							LevelXpTxt.text=Mathf.FloorToInt(levelXp).ToString();
 						}
 					}
 				}

@@ -253,7 +253,6 @@ public class GameController : MonoBehaviour {
 	/// be loaded before the "xp" refresh. The menus must be set before the result popups are shown.
 	/// </summary>
 	void Start () {
-		GameConstants si = new GameConstants();
 		setDefaultGamePrefs ();
 		TextAsset userData = Resources.Load ("CustomData/PlayerLevels") as TextAsset;
 		readingXmlData (userData.text);
@@ -577,21 +576,21 @@ if(isCounter)
 				GameObject popupGO = Instantiate (popup);
 				popupGO.name = "EnergyPurchase";
 				popupGO.GetComponent<DialogBox> ().setDialog ("Purchase Energy", "Click 'OK' to purchase 1 Energy for 100 Cash.", "OK", "energyPurchase");
-				popupGO.gameObject.transform.SetParent (getParentForPopup (), false);
+				popupGO.transform.SetParent (getParentForPopup (), false);
 
 			} else 
 			{
 				GameObject popupGO = Instantiate (popup);
 				popupGO.name = "NotEnoughCash";
 				popupGO.GetComponent<DialogBox> ().setDialog ("Insufficient Cash", "Get contracts and earn more cash", "OK", "ok");
-				popupGO.gameObject.transform.SetParent (getParentForPopup (), false);
+				popupGO.transform.SetParent (getParentForPopup (), false);
 			}
 		} else 
 		{
 			GameObject popupGO = Instantiate (popup);
 			popupGO.name = "EnergyPurchase";
 			popupGO.GetComponent<DialogBox> ().setDialog ("Energy FULL", "You are now fully reloaded! Go and get the new mission.", "OK", "ok");
-			popupGO.gameObject.transform.SetParent (getParentForPopup (), false);
+			popupGO.transform.SetParent (getParentForPopup (), false);
 		}
 	}
 
@@ -641,7 +640,7 @@ if(isCounter)
 		GameObject popupGO = Instantiate (popup);
 			popupGO.name = "NotEnoughCash";
 				popupGO.GetComponent<DialogBox> ().setDialog ("Insufficient Cash", "You have insufficient cash, purchase cash pack from the store", "OK","nocash");
-		popupGO.gameObject.transform.SetParent (getParentForPopup (), false);
+		popupGO.transform.SetParent (getParentForPopup (), false);
 	}
 
 	public void NotEnoughGold()
@@ -649,7 +648,7 @@ if(isCounter)
 		GameObject popupGO = Instantiate (popup);
 		popupGO.name = "NotEnoughCash";
 		popupGO.GetComponent<DialogBox> ().setDialog ("Insufficient Gold", "You have insufficient gold, purchase gold pack from the store", "OK","nogold");
-		popupGO.gameObject.transform.SetParent (getParentForPopup (), false);
+		popupGO.transform.SetParent (getParentForPopup (), false);
 	}
 
 	/// <summary>

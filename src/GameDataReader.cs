@@ -73,8 +73,7 @@ public class GameDataReader : MonoBehaviour
         {
             XmlNode GunData= totalData.ChildNodes.Item(i);
 
-            GunStore gN = new GunStore(GunData);
-            AllGuns.Add(gN);
+            AllGuns.Add(new GunStore(GunData));
 
         }
     }
@@ -101,8 +100,7 @@ public class GameDataReader : MonoBehaviour
             {
                 XmlNode GunNode = StoreNode.ChildNodes.Item(j);
 
-                MyGuns myGunN = new MyGuns(GunNode);
-                listOfGuns.Add(myGunN);
+                listOfGuns.Add(new MyGuns(GunNode));
             }
 
         }
@@ -132,7 +130,7 @@ public class GameDataReader : MonoBehaviour
             {
                 XmlNode gun = gunNode.ChildNodes.Item(k);
                 if (gun.Name.Equals("name"))
-                    Name = gun.InnerText.ToString();
+                    Name = gun.InnerText;
 
 
                 else if (gun.Name.Equals("price_value"))
@@ -141,7 +139,7 @@ public class GameDataReader : MonoBehaviour
                 }
                 else if (gun.Name.Equals("price_type"))
                 {
-                    PriceType = gun.InnerText.ToString();
+                    PriceType = gun.InnerText;
                 }
 
                 else if (gun.Name.Equals("clip"))
@@ -180,8 +178,7 @@ public class GameDataReader : MonoBehaviour
             for (int i = 0; i < SeasonDataNode.LastChild.ChildNodes.Count; i++)
             {
                 XmlNode seriesNode = SeasonDataNode.LastChild.ChildNodes.Item(i);
-                Series SeriesN = new Series(seriesNode);
-                listOfSeries.Add(SeriesN);
+                listOfSeries.Add(new Series(seriesNode));
             }
 
         }
@@ -211,8 +208,7 @@ public class GameDataReader : MonoBehaviour
             for (int i = 0; i < seriesNode.ChildNodes.Count; i++)
             {
                 XmlNode levelDataNode = seriesNode.ChildNodes.Item(i);
-                Levels levelN = new Levels(levelDataNode);
-                listOfLevels.Add(levelN);
+                listOfLevels.Add(new Levels(levelDataNode));
             }
         }
 
@@ -257,7 +253,7 @@ public class GameDataReader : MonoBehaviour
 
                     }
                     else if (level.Name.Equals("objective"))
-                        Objective = level.InnerText.ToString();
+                        Objective = level.InnerText;
                     else if (level.Name.Equals("reward_gold"))
                     {
                         GoldReward = int.Parse(level.InnerText);
@@ -267,7 +263,7 @@ public class GameDataReader : MonoBehaviour
                         CashReward = int.Parse(level.InnerText);
                     }
                     else if (level.Name.Equals("gun"))
-                        Gun = level.InnerText.ToString();
+                        Gun = level.InnerText;
                     else if (level.Name.Equals("xp"))
                     {
                         Xp = int.Parse(level.InnerText);
@@ -278,7 +274,7 @@ public class GameDataReader : MonoBehaviour
                     else if (level.Name.Equals("time"))
                         LevelTime = float.Parse(level.InnerText);
                     else if (level.Name.Equals("target"))
-                        MainTarget = level.InnerText.ToString();
+                        MainTarget = level.InnerText;
 
                 }
             }

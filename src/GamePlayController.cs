@@ -149,8 +149,7 @@ public class GamePlayController : MonoBehaviour
 				LeanTween.alphaCanvas (GameCompletedPanel, 1, 0.2f);
 				// The reward is counted only once the pop-in finishes.
 				LeanTween.scale (GameCompletedPanel.gameObject, Vector3.one, 0.2f).setEase (LeanTweenType.easeOutBack).setOnComplete (() => {
-						GameCompleted Temp = GameCompletedPanel.gameObject.GetComponent <GameCompleted> ();
-						Temp.CalculateReward ();
+						GameCompletedPanel.gameObject.GetComponent <GameCompleted> ().CalculateReward ();
 				});
 
 				StopAllCoroutines ();
@@ -189,8 +188,7 @@ public class GamePlayController : MonoBehaviour
 		{
 		
 			LeanTween.alphaCanvas (warningPanel, 0, 1).setOnComplete(()=>{
-					GameCompleted Temp = GameFailedPanel.gameObject.GetComponent <GameCompleted> ();
-					Temp.CalculateReward ();
+					GameFailedPanel.gameObject.GetComponent <GameCompleted> ().CalculateReward ();
 					warningPanel.blocksRaycasts = false;
 					warningPanel.interactable = false;
 					GetComponent<AudioSource> ().PlayOneShot (LevelFailedDialogue);
@@ -223,8 +221,7 @@ public class GamePlayController : MonoBehaviour
 		{
 				GameConstants.setGameStatus (false);
 				GamePausedPanel.alpha = 1;
-				GameCompleted Temp = GamePausedPanel.gameObject.GetComponent <GameCompleted> ();
-				Temp.GamePlayPause ();
+				GamePausedPanel.gameObject.GetComponent <GameCompleted> ().GamePlayPause ();
 				GamePausedPanel.blocksRaycasts = true;
 				GamePausedPanel.interactable = true;
 
@@ -236,7 +233,7 @@ public class GamePlayController : MonoBehaviour
 		public void HitPoint (string hitPoint)
 		{
 				HitPointTxt.enabled = true;
-				HitPointTxt.text = hitPoint.ToString ();
+				HitPointTxt.text = hitPoint;
 				HitPointTxt.gameObject.transform.localScale = Vector3.zero;
 				LeanTween.scale (HitPointTxt.gameObject, Vector3.one, 0.1f).setEase (LeanTweenType.easeOutSine).setOnComplete (() => {
 						LeanTween.scale (HitPointTxt.gameObject, Vector3.zero, 0.1f).setEase (LeanTweenType.easeInSine).setOnComplete (() => {

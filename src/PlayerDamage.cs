@@ -20,7 +20,7 @@ public class PlayerDamage : MonoBehaviour {
 
         GC = FindObjectOfType<GamePlayController>();
 
-        HealthBar.fillAmount = ((PlayerHealth * 1) / 100);
+        HealthBar.fillAmount = PlayerHealth / 100;
 
 	}
 
@@ -36,7 +36,7 @@ public class PlayerDamage : MonoBehaviour {
             StartCoroutine(_delay());
         }
 
-        HealthBar.fillAmount = ((PlayerHealth * 1) / 100);
+        HealthBar.fillAmount = PlayerHealth / 100;
         // Health can go below zero; anything under 1 shows an empty bar.
         if (PlayerHealth < 1)
         {

@@ -118,16 +118,14 @@ public class PlayerShootController : MonoBehaviour {
 		foreach (Transform child in ShotgunWeapons.transform) 
 		{
 			if (child) {
-				if (child) {
-					if(child.gameObject.GetComponent<Shotgun>()){
-						
-						for(int i=0; i < InventorySystem.Instance.ListOfPlayerInventory.Count; i++){
-							if(child.gameObject.GetComponent<Shotgun>().getName()
-								== InventorySystem.Instance.ListOfPlayerInventory[i].getName()
-								&& InventorySystem.Instance.ListOfPlayerInventory[i].getStatus())
-							{
-								MyShotGuns.Add(child.gameObject.GetComponent<Shotgun>());
-							}
+				if(child.gameObject.GetComponent<Shotgun>()){
+					
+					for(int i=0; i < InventorySystem.Instance.ListOfPlayerInventory.Count; i++){
+						if(child.gameObject.GetComponent<Shotgun>().getName()
+							== InventorySystem.Instance.ListOfPlayerInventory[i].getName()
+							&& InventorySystem.Instance.ListOfPlayerInventory[i].getStatus())
+						{
+							MyShotGuns.Add(child.gameObject.GetComponent<Shotgun>());
 						}
 					}
 				}
@@ -146,7 +144,6 @@ public class PlayerShootController : MonoBehaviour {
 		{	
 			if(MyPistols.Count > 0)
 			{	
-				CurrentGun = new Pistol();
 				CurrentGun = MyPistols[0];
 
 				reloadTime = MyPistols[0].getReloadTime();
@@ -184,7 +181,6 @@ public class PlayerShootController : MonoBehaviour {
 		{	
 			if(MyShotGuns.Count > 0)
 			{	
-				CurrentGun = new Shotgun();
 				CurrentGun = MyShotGuns[0];
 
 				reloadTime = MyShotGuns[0].getReloadTime();
@@ -203,7 +199,6 @@ public class PlayerShootController : MonoBehaviour {
 			}
 			else
 			{	
-				CurrentGun = new Pistol();
 				CurrentGun = MyPistols[0];
 
 				reloadTime = MyPistols[0].getReloadTime();
@@ -380,7 +375,7 @@ public class PlayerShootController : MonoBehaviour {
 						{
 							GPController.HitPoint("Body Shot");
 						}
-						GameObject other = Instantiate(HitEffect, Hit.point, Hit.collider.gameObject.transform.rotation) as GameObject;
+						GameObject other = Instantiate(HitEffect, Hit.point, Hit.collider.gameObject.transform.rotation);
 						Destroy(other, 2f);
 					}else{
 						Debug.DrawRay (cameraRay.origin, cameraRay.direction * 50f, Color.green, 5f);
