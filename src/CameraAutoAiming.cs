@@ -33,9 +33,9 @@ public class CameraAutoAiming : MonoBehaviour {
 	float timeToGetEnemy;
 	PlayerShootController PlayerMovement;
 	bool canSeeNext;
-	float st =0;
-	float tt =0;
-	float dt=0;
+	float aimTimer =0;
+	float turnTimer =0;
+	float moveBackTimer=0;
 	bool isHostage;
 	bool isPlayerDead=false;
 
@@ -54,11 +54,11 @@ public class CameraAutoAiming : MonoBehaviour {
 		GPController=FindObjectOfType<GamePlayController>();
 		isPlayerDead=GPController.getPlayerDeadStatus();
 	}
-	public void AddEnemy(GameObject E){
-		ActiveEnemies.Add(E);
+	public void AddEnemy(GameObject enemy){
+		ActiveEnemies.Add(enemy);
 	}
-	public void RemoveEnemy(GameObject E){
-		ActiveEnemies.Remove(E);
+	public void RemoveEnemy(GameObject enemy){
+		ActiveEnemies.Remove(enemy);
 		timeToGetEnemy=0;
 		isTargetSelected=false;
 		isReadyForTarget=false;
@@ -85,7 +85,7 @@ public class CameraAutoAiming : MonoBehaviour {
 		canSeeNext=s;
 	}
 	void getEnemy(){
-		st=dt=tt=0;
+		aimTimer=moveBackTimer=turnTimer=0;
 		// Only index 0 becomes the target; every other non-null entry is activated at once.
 		if(!isTargetSelected&&ActiveEnemies.Count>0){
 			target=ActiveEnemies[0];
@@ -117,13 +117,13 @@ public class CameraAutoAiming : MonoBehaviour {
 			if(isTargetSelected&&target!=null){
 
 				if(target.activeInHierarchy){
-					st+=Time.deltaTime;
-					AimPoint.alpha=Mathf.Lerp(0,1,st/ShootTime);
-					// Uses st/ShootTime as the lerp factor, so once st reaches ShootTime the aim
-					// point snaps onto the target's screen position.
-					AimPoint.transform.position=Vector3.Lerp(AimPoint.transform.position,PlayerCamera.WorldToScreenPoint(new Vector3(target.transform.position.x,target.transform.position.y+targetAimPoint,target.transform.position.z)),st/ShootTime);
+					aimTimer+=Time.deltaTime;
+					AimPoint.alpha=Mathf.Lerp(0,1,aimTimer/ShootTime);
+					// Uses aimTimer/ShootTime as the lerp factor, so once aimTimer reaches ShootTime the
+					// aim point snaps onto the target's screen position.
+					AimPoint.transform.position=Vector3.Lerp(AimPoint.transform.position,PlayerCamera.WorldToScreenPoint(new Vector3(target.transform.position.x,target.transform.position.y+targetAimPoint,target.transform.position.z)),aimTimer/ShootTime);
 					Rotator.gameObject.transform.Rotate(0,0,Time.deltaTime*5);
-					Filler_2.fillAmount=Filler_1.fillAmount=Mathf.Lerp(0,1,st/ShootTime);
+					Filler_2.fillAmount=Filler_1.fillAmount=Mathf.Lerp(0,1,aimTimer/ShootTime);
 					Filler_1.CrossFadeColor(Color.red,ShootTime/2,false,true);
 					Filler_2.CrossFadeColor(Color.red,ShootTime/2,false,true);
 					target.GetComponent<EnemyShooter>().AimingToPlayer();
@@ -131,30 +131,30 @@ public class CameraAutoAiming : MonoBehaviour {
 					// Exact float comparison; the lerp only stops once the lerp factor reaches 1
 					// and lands exactly on targetFOV.
 					if(PlayerCamera.fieldOfView!=targetFOV){
-						PlayerCamera.fieldOfView=Mathf.Lerp(PlayerCamera.fieldOfView,targetFOV,st/ShootTime);
+						PlayerCamera.fieldOfView=Mathf.Lerp(PlayerCamera.fieldOfView,targetFOV,aimTimer/ShootTime);
 					}
 				}
-				tt+=Time.deltaTime;
+				turnTimer+=Time.deltaTime;
 				Vector3 direction=target.transform.position-this.transform.position;
 				Quaternion lookRotation=Quaternion.LookRotation(direction)*Quaternion.Euler(Offset);
-				if(this.transform.rotation!=lookRotation)this.transform.rotation=Quaternion.Lerp(this.transform.rotation,lookRotation,tt/moveBackTime);
+				if(this.transform.rotation!=lookRotation)this.transform.rotation=Quaternion.Lerp(this.transform.rotation,lookRotation,turnTimer/moveBackTime);
 				// A target that stays inactive for targetAimTime seconds is switched on and its
 				// shoot time is re-read.
-				if(tt>=targetAimTime&&!target.activeInHierarchy){
+				if(turnTimer>=targetAimTime&&!target.activeInHierarchy){
 					target.SetActive(true);
 					ShootTime=target.GetComponent<EnemyShooter>().getShootTime();
 
 				}
 			}else{
-				dt+=Time.deltaTime;
+				moveBackTimer+=Time.deltaTime;
 				AimPoint.alpha=0;
-				Filler_2.fillAmount=Filler_1.fillAmount=Mathf.Lerp(Filler_1.fillAmount,0,dt/moveBackTime);
+				Filler_2.fillAmount=Filler_1.fillAmount=Mathf.Lerp(Filler_1.fillAmount,0,moveBackTimer/moveBackTime);
 				Filler_1.CrossFadeColor(Color.green,ShootTime/2,false,true);
 				Filler_2.CrossFadeColor(Color.green,ShootTime/2,false,true);
 				// The next enemy is fetched only once the FOV has returned exactly to defualtFOV,
-				// which happens when dt reaches moveBackTime.
+				// which happens when moveBackTimer reaches moveBackTime.
 				if(PlayerCamera.fieldOfView!=defualtFOV){
-					PlayerCamera.fieldOfView=Mathf.Lerp(PlayerCamera.fieldOfView,defualtFOV,dt/moveBackTime);
+					PlayerCamera.fieldOfView=Mathf.Lerp(PlayerCamera.fieldOfView,defualtFOV,moveBackTimer/moveBackTime);
 				}else{
 					timeToGetEnemy=0;
 					getEnemy();

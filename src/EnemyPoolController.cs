@@ -10,18 +10,18 @@ public class EnemyPoolController : MonoBehaviour {
 	/// the next call take a different pooled child.
 	/// </summary>
 	public void generateEnemy(EnemyPoint enemy){
-		Transform tempParent=transform.GetChild(enemy.EnemyType);
-		GameObject genPrefab=tempParent.GetChild(0).gameObject;
-		genPrefab.transform.position=enemy.StartPose.position;
-		genPrefab.transform.rotation=enemy.StartPose.rotation;
-		genPrefab.transform.SetAsLastSibling();
-		EnemyShooter ES=genPrefab.GetComponent<EnemyShooter>();
+		Transform typeContainer=transform.GetChild(enemy.EnemyType);
+		GameObject pooledEnemy=typeContainer.GetChild(0).gameObject;
+		pooledEnemy.transform.position=enemy.StartPose.position;
+		pooledEnemy.transform.rotation=enemy.StartPose.rotation;
+		pooledEnemy.transform.SetAsLastSibling();
+		EnemyShooter ES=pooledEnemy.GetComponent<EnemyShooter>();
 		ES.setFOV(enemy.TargetFOV);
 		ES.setAimOffset(enemy.AimPositionOffset);
 
-		Player.AddEnemy(genPrefab);
+		Player.AddEnemy(pooledEnemy);
 		// Registered inactive; the camera activates it when it is chosen or queued.
-		genPrefab.SetActive(false);
+		pooledEnemy.SetActive(false);
 	}
 	public void ResetEnemy(GameObject myEnemy){
 		Player.RemoveEnemy(myEnemy);

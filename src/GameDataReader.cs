@@ -54,9 +54,9 @@ public class GameDataReader : MonoBehaviour
         {
             XmlNode SeasonData = totalData.ChildNodes.Item(i);
 
-            Seasons sN = new Seasons(SeasonData);
-            print(sN.Name);
-            AllSeason.Add(sN);
+            Seasons season = new Seasons(SeasonData);
+            print(season.Name);
+            AllSeason.Add(season);
 
         }
     }

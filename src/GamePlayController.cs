@@ -259,7 +259,7 @@ public class GamePlayController : MonoBehaviour
 		}
 
 		bool isCracked;
-		Image dummy;
+		Image crackToFill;
 
 		/// <summary>
 		/// Each hit removes one point; at zero the game ends and the main crack fills. At 2 the
@@ -271,7 +271,7 @@ public class GamePlayController : MonoBehaviour
 				if (totalHealth < 1) {
 						totalHealth = 0;
 						GameOver ();
-						dummy = MainCrack;
+						crackToFill = MainCrack;
 						isCracked = true;
 				}
 
@@ -286,10 +286,10 @@ public class GamePlayController : MonoBehaviour
 				}
 
 				if (totalHealth == 2) {
-						dummy = UpperCrack;
+						crackToFill = UpperCrack;
 						isCracked = true;
 				} else if (totalHealth == 1) {
-						dummy = LowerCrack;
+						crackToFill = LowerCrack;
 						isCracked = true;
 				}
 		}
@@ -299,8 +299,8 @@ public class GamePlayController : MonoBehaviour
 				if (isCracked) {
 						// Adds about Time.deltaTime each frame, so a crack fills in roughly one
 						// second; the loop stops only when the value lands on exactly 1.
-						if (dummy.fillAmount != 1) {
-								dummy.fillAmount += Mathf.Lerp (0, 1, Time.deltaTime);
+						if (crackToFill.fillAmount != 1) {
+								crackToFill.fillAmount += Mathf.Lerp (0, 1, Time.deltaTime);
 						} else {
 								isCracked = false;
 						}

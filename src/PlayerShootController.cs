@@ -245,7 +245,7 @@ public class PlayerShootController : MonoBehaviour {
 		ReloadTimerFiller.fillAmount = (CurrentGun.getBullet() * 1.0f)/CurrentGun.getClipSize();
 	}
 
-	private float reloadTimer = 0.0f, frt = 0.0f;
+	private float reloadTimer = 0.0f, fireRateTimer = 0.0f;
 	bool isReloading = false;
 	bool canShoot = true;
 
@@ -257,12 +257,12 @@ public class PlayerShootController : MonoBehaviour {
 
 		
 		if(!canShoot && !isReloading){
-			frt += Time.deltaTime;
+			fireRateTimer += Time.deltaTime;
 			
-			if(frt >= CurrentGun.FireRate)
+			if(fireRateTimer >= CurrentGun.FireRate)
 			{
 				canShoot = true;
-				frt = 0;
+				fireRateTimer = 0;
 			}
 		}
 		
@@ -278,7 +278,7 @@ public class PlayerShootController : MonoBehaviour {
 				UpdateUI();
 				isReloading = false;
 				canShoot = true;
-				frt = 0;
+				fireRateTimer = 0;
 			}
 		}
 
@@ -341,10 +341,10 @@ public class PlayerShootController : MonoBehaviour {
 					{
 						Debug.DrawRay (cameraRay.origin, cameraRay.direction * 20f, Color.red, 5f);
 
-						EnemyShooter temp = Hit.collider.gameObject.GetComponent<HitPoint> ().getParent ();
-						temp.isKinemeticBehaviour (true);
+						EnemyShooter enemy = Hit.collider.gameObject.GetComponent<HitPoint> ().getParent ();
+						enemy.isKinemeticBehaviour (true);
 						
-						temp.Dead ();
+						enemy.Dead ();
 
 						// So we can apply force to enemy body
 						if (Hit.rigidbody != null) {
@@ -359,13 +359,13 @@ public class PlayerShootController : MonoBehaviour {
 
 						// Kills are counted once per distinct enemy name; NameOfEnemy remembers
 						// the last one.
-						GameObject t = Hit.collider.gameObject.GetComponent<HitPoint> ().getParentObj();
-						if (t.name != NameOfEnemy) {
-							LC.UpdateKills (t);
-							NameOfEnemy = t.name;
+						GameObject enemyObj = Hit.collider.gameObject.GetComponent<HitPoint> ().getParentObj();
+						if (enemyObj.name != NameOfEnemy) {
+							LC.UpdateKills (enemyObj);
+							NameOfEnemy = enemyObj.name;
 						}
 
-						temp.isKinemeticBehaviour (false);
+						enemy.isKinemeticBehaviour (false);
 
 						HitPointOfEnemy = Hit.collider.tag;
 						if(HitPointOfEnemy == "EnemyHead")
